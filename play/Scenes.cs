@@ -29,7 +29,7 @@ public static class Scenes
 
         GameObject boss = Make("Boss", 0f, 17f, null, "Enemy", "Enemy");
         Box(boss, 1f, false);
-        Rigidbody2D bossRb = Body(boss, 100000f, 100000f);
+        Rigidbody2D bossRb = Body(boss, 100000f, 100000f); // heavy until shots lighten it (BossShrink)
         boss.AddComponent<DeathType_Fall>();
         ProjectilePath bossPath = Locale(boss.transform, 1.2f, 0f);
         var bossAI = boss.AddComponent<BossAI>();
@@ -58,8 +58,8 @@ public static class Scenes
         Box(tower, 2f, true);
         var start = tower.AddComponent<StartTowerViewCutscene>();
         start.MainCamera = GameObject.Find("Main Camera").GetComponent<Camera>();
-        start.CutsceneCamera = GameObject.Find("Cutscene Camera").GetComponent<Camera>();
-        start.cutsceneAnim = start.CutsceneCamera.GetComponent<Animator>();
+        start.CutsceneCamera = Make("Cutscene Camera", 0f, 9f).AddComponent<Camera>();
+        start.cutsceneAnim = start.CutsceneCamera.gameObject.AddComponent<Animator>();
         start.cutscene = cutscene;
         start.player = player;
         start.hydraHeads = player.GetComponent<Powerups>().hydraHeads;
@@ -123,9 +123,6 @@ public static class Scenes
         camera.transform.position = new Vector3(0f, 0f, -10f);
         Camera mainCamera = camera.AddComponent<Camera>();
         var tracker = camera.AddComponent<PlayerTracker>();
-        GameObject cutsceneCamera = Make("Cutscene Camera", 0f, 9f);
-        cutsceneCamera.AddComponent<Camera>().enabled = false;
-        cutsceneCamera.AddComponent<Animator>();
 
         GameObject platform = Make("Platform", 0f, 0f, null, "Environment");
         Box(platform, 40f, true);

@@ -113,10 +113,7 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    public class Text : Component
-    {
-        public string text;
-    }
+    public class Text : Component { }
 
     public class Image : Component
     {
