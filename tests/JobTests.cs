@@ -47,6 +47,8 @@ public class JobTests
         Assert.Equal(1f, Gun.projectileSpawn.up.y, 2);
         Step("1 @-5,0");
         Assert.Equal(-1f, Gun.projectileSpawn.up.x, 2);
+        Step("1 @0,25"); // beyond the platform: no collider under the mouse
+        Assert.Equal(1f, Gun.projectileSpawn.up.y, 2);
     }
 
     [Fact]
@@ -55,7 +57,7 @@ public class JobTests
         Play("level", "1 @5,0", "50 Mouse0 @5,0");
         GameObject shot = Find("Shot(Clone)");
         Assert.InRange(shot.transform.localScale.x, 2.2f, 2.4f);
-        Assert.Equal(1000000f, shot.GetComponent<Rigidbody2D>().mass);
+        Assert.InRange(shot.GetComponent<Rigidbody2D>().mass, 2f, 30f); // heavier, towards maxScale*6
         Assert.True(Gun.projectilePath.GetComponent<LineRenderer>().enabled);
         Assert.Equal(80.4f, Gun.bulletMeter, 1);
         Step("1 @5,0");
@@ -125,6 +127,7 @@ public class JobTests
         Assert.True(Find("Shooter").transform.position.y > 1f);
         Assert.True(Find("Shooter").GetComponent<EnemyAI>().TrackPlayer);
         Assert.Equal(1, Count("EnemyShot(Clone)"));
+        Assert.InRange(Find("EnemyShot(Clone)").GetComponent<Rigidbody2D>().mass, 1f, 15f); // towards maxScale*3
         Step("100");
         Assert.True(Ship.transform.position.x < 6f);
     }
@@ -147,6 +150,7 @@ public class JobTests
         Assert.Equal(1.95f, Find("Boss").transform.localScale.x, 3);
         Step("80 W");
         Assert.True(Ship.transform.position.y > 10.5f);
+        Assert.InRange(Find("EnemyShot(Clone)").GetComponent<Rigidbody2D>().mass, 1f, 15f);
         Step("150");
         Assert.True(Ship.transform.position.y < 8f);
     }

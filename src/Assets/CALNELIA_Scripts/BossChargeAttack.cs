@@ -89,8 +89,8 @@ public class BossChargeAttack : MonoBehaviour
 
         if(projectileRb != null)
         {
-            mass = Mathf.Lerp(projectileRb.mass, maxScale, chargeTime/randomCharge);
-            projectileRb.mass = mass * 3;
+            mass = Mathf.Lerp(projectileRb.mass, maxScale * 3, chargeTime/randomCharge);
+            projectileRb.mass = mass;
         }
 
         if(chargeTime >= randomCharge)

@@ -26,7 +26,7 @@ public class EnemyBullet : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(!firebulletCheck)
+        if(!firebulletCheck && SpawnLocation != null)
         {
             transform.position = SpawnLocation.transform.position;
         }else{

@@ -24,7 +24,7 @@ public class Bullet : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(!firebulletCheck)
+        if(!firebulletCheck && SpawnLocation != null)
         {
             transform.position = SpawnLocation.transform.position;
         }else{

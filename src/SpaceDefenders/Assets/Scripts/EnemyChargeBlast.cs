@@ -104,8 +104,8 @@ public class EnemyChargeBlast : MonoBehaviour
         Rigidbody2D rb = currentProjectile.GetComponent<Rigidbody2D>();
         if (rb != null)
         {
-            float mass = Mathf.Lerp(rb.mass, maxScale, chargeTime / randomCharge);
-            rb.mass = mass*3;
+            float mass = Mathf.Lerp(rb.mass, maxScale*3, chargeTime / randomCharge);
+            rb.mass = mass;
         }
 
         // Check if fully charged and fire automatically

@@ -15,16 +15,12 @@ public class MouseLook : MonoBehaviour
 
         // Get mouse position in screen space
         Ray ray = playerCamera.ScreenPointToRay(Input.mousePosition);
-        RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction);
 
-        if (hit.collider != null)
-        {
-            // Calculate direction from player to mouse position
-            Vector2 direction = hit.point - (Vector2)transform.position;
-            float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
+        // Calculate direction from player to mouse position
+        Vector2 direction = (Vector2)ray.origin - (Vector2)transform.position;
+        float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 
-            // Set rotation to face mouse position
-            transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0f, 0f, angle), mouseSensitivity * Time.deltaTime);
-        }
+        // Set rotation to face mouse position
+        transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0f, 0f, angle), mouseSensitivity * Time.deltaTime);
     }
 }

@@ -214,8 +214,8 @@ public class ChargeBlast : MonoBehaviour
             Rigidbody2D rb = currentProjectile.GetComponent<Rigidbody2D>();
             if (rb != null)
             {
-                float mass = Mathf.Lerp(rb.mass, maxScale, chargeTime / maxChargeTime);
-                rb.mass = mass*6;
+                float mass = Mathf.Lerp(rb.mass, maxScale*6, chargeTime / maxChargeTime);
+                rb.mass = mass;
             }
 
 
