@@ -65,7 +65,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
     }
 
     public struct LayerMask
@@ -115,7 +114,7 @@ namespace UnityEngine
         }
 
         // nearest box met within distance on a layer in the mask; a box that holds the origin is met at 0
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = ~(1 << 2))
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             direction = direction.normalized;
             var hit = new RaycastHit2D();
@@ -145,7 +144,6 @@ namespace UnityEngine
                 {
                     nearest = enter;
                     hit.collider = c;
-                    hit.point = origin + direction * enter;
                 }
             }
             return hit;
@@ -225,13 +223,13 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Vector3 origin, direction;
+        public Vector3 origin;
     }
 
     // no screen: a screen point is measured in world units from the camera's centre
     public class Camera : Behaviour
     {
         public Ray ScreenPointToRay(Vector3 pos) =>
-            new Ray { origin = new Vector3(transform.position.x + pos.x, transform.position.y + pos.y, transform.position.z), direction = new Vector3(0f, 0f, 1f) };
+            new Ray { origin = new Vector3(transform.position.x + pos.x, transform.position.y + pos.y, transform.position.z) };
     }
 }
