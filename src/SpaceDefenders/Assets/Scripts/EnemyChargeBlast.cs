@@ -144,11 +144,11 @@ public class EnemyChargeBlast : MonoBehaviour
 
                 if (!enemyAi.TrackPlayer)
                 {
-                    direction = (Vector2)(lastPlayerPosition - currentProjectile.transform.position);
+                    direction = lastPlayerPosition - currentProjectile.transform.position;
                 }
                 else
                 {
-                    direction = (Vector2)(player.transform.position - currentProjectile.transform.position);
+                    direction = player.transform.position - currentProjectile.transform.position;
                 }
 
                 direction = direction.normalized;

@@ -105,7 +105,7 @@ public class EnemyRushAttack : MonoBehaviour
 
             isCharging = false;
 
-            direction = (Vector2)(player.transform.position - transform.position).normalized;
+            direction = (player.transform.position - transform.position).normalized;
             enemy.AddForce(direction * 10 * enemy.mass, ForceMode2D.Impulse);
             
         }

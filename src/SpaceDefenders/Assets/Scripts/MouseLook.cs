@@ -17,7 +17,7 @@ public class MouseLook : MonoBehaviour
         Ray ray = playerCamera.ScreenPointToRay(Input.mousePosition);
 
         // Calculate direction from player to mouse position
-        Vector2 direction = (Vector2)ray.origin - (Vector2)transform.position;
+        Vector2 direction = ray.origin - transform.position;
         float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
 
         // Set rotation to face mouse position
