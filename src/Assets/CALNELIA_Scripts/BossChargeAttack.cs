@@ -85,12 +85,9 @@ public class BossChargeAttack : MonoBehaviour
 
         Rigidbody2D projectileRb = currentProjectile.GetComponent<Rigidbody2D>();
 
-        float mass;
-
         if(projectileRb != null)
         {
-            mass = Mathf.Lerp(projectileRb.mass, maxScale * 3, chargeTime/randomCharge);
-            projectileRb.mass = mass;
+            projectileRb.mass = Mathf.Lerp(projectileRb.mass, maxScale * 3, chargeTime/randomCharge);
         }
 
         if(chargeTime >= randomCharge)

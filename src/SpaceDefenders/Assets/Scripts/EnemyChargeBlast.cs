@@ -104,8 +104,7 @@ public class EnemyChargeBlast : MonoBehaviour
         Rigidbody2D rb = currentProjectile.GetComponent<Rigidbody2D>();
         if (rb != null)
         {
-            float mass = Mathf.Lerp(rb.mass, maxScale*3, chargeTime / randomCharge);
-            rb.mass = mass;
+            rb.mass = Mathf.Lerp(rb.mass, maxScale*3, chargeTime / randomCharge);
         }
 
         // Check if fully charged and fire automatically

@@ -214,8 +214,7 @@ public class ChargeBlast : MonoBehaviour
             Rigidbody2D rb = currentProjectile.GetComponent<Rigidbody2D>();
             if (rb != null)
             {
-                float mass = Mathf.Lerp(rb.mass, maxScale*6, chargeTime / maxChargeTime);
-                rb.mass = mass;
+                rb.mass = Mathf.Lerp(rb.mass, maxScale*6, chargeTime / maxChargeTime);
             }
 
 
