@@ -247,9 +247,9 @@ public class JobTests
     [Fact]
     public void TheRefundStopsAtTheMetersMaximum()
     {
-        Play("level");
+        Play("level", "1 @5,0", "50 Mouse0 @5,0");
         Gun.maxBulletMeter = 90f;
-        Step("1 @5,0", "50 Mouse0 @5,0", "1 @5,0", "160");
+        Step("1 @5,0", "160");
         Assert.Equal(90f, Gun.bulletMeter);
     }
 

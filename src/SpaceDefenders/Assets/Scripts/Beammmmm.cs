@@ -70,9 +70,9 @@ public class Beammmmm : MonoBehaviour
 
             cb.bulletMeter += decreaseValue;
 
-            if(cb.bulletMeter > 100f)
+            if(cb.bulletMeter > cb.maxBulletMeter)
             {
-                cb.bulletMeter = 100f;
+                cb.bulletMeter = cb.maxBulletMeter;
             }
             cb.altFire = false;
             cb.isProjectileSpawned = false;

@@ -178,7 +178,7 @@ public class ChargeBlast : MonoBehaviour
 
     void Charge()
     {
-        if (isCharging && (bulletMeter > 0) && bulletMeter <= 100)
+        if (isCharging && (bulletMeter > 0) && bulletMeter <= maxBulletMeter)
         {
             if (altFire && blackHoleMode)
             {
