@@ -91,9 +91,9 @@ public class EnemyRushAttack : MonoBehaviour
         {
             projectilePath.aim = true;
 
-            Vector3 worldRotation = (projectileSpawn.position - transform.position).normalized;
+            Vector3 projDirection = (projectileSpawn.position - transform.position).normalized;
 
-            projectilePath.projectileDestination = transform.position + worldRotation * chargeTime * 2;
+            projectilePath.projectileDestination = transform.position + projDirection * chargeTime * 2;
         }
     }
 

@@ -248,9 +248,9 @@ public class ChargeBlast : MonoBehaviour
                 
                 projectilePath.aim = true;
 
-                Vector3 worldRotation = (projectileSpawn.position - transform.position).normalized;
+                Vector3 projDirection = (projectileSpawn.position - transform.position).normalized;
 
-                projectilePath.projectileDestination = projectileSpawn.position + worldRotation * chargeTime * 2;
+                projectilePath.projectileDestination = projectileSpawn.position + projDirection * chargeTime * 2;
             }
 
         }
