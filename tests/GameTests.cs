@@ -4,8 +4,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of shared/DESIGN.md, each through play's scene and typed input, then the rules the jobs rest on.
-public class JobTests
+// One test for each thing the game does, each through play's scene and typed input, then the rules those rest on.
+public class GameTests
 {
     static void Play(string scene, params string[] lines)
     {
@@ -26,7 +26,7 @@ public class JobTests
     static WinLoseOrBEAM Manager => Find("GameManager").GetComponent<WinLoseOrBEAM>();
 
     [Fact]
-    public void Job01_WasdMovesTheShip()
+    public void WasdMovesTheShip()
     {
         Play("level", "50 D");
         Assert.InRange(Ship.transform.position.x, 2.6f, 2.8f);
@@ -34,14 +34,14 @@ public class JobTests
     }
 
     [Fact]
-    public void Job02_TheCameraFollowsTheShip()
+    public void TheCameraFollowsTheShip()
     {
         Play("level", "50 D", "100");
         Assert.Equal(Ship.transform.position.x, Find("Main Camera").transform.position.x, 1);
     }
 
     [Fact]
-    public void Job03_TheGunAimsAtTheMouse()
+    public void TheGunAimsAtTheMouse()
     {
         Play("level", "1 @0,5");
         Assert.Equal(1f, Gun.projectileSpawn.up.y, 2);
@@ -52,7 +52,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job04_AChargedShotGrowsFiresWithRecoilAndGivesTheMeterBack()
+    public void AChargedShotGrowsFiresWithRecoilAndGivesTheMeterBack()
     {
         Play("level", "1 @5,0", "50 Mouse0 @5,0");
         GameObject shot = Find("Shot(Clone)");
@@ -70,7 +70,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job05_PickupsSetTheModes()
+    public void PickupsSetTheModes()
     {
         Play("level", "40 S");
         Assert.True(Gun.reverseRecoilMode && Gun.altFireUnlocked);
@@ -81,7 +81,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job06_AltFireInRecoilAndPulseModes()
+    public void AltFireInRecoilAndPulseModes()
     {
         Play("level", "40 S", "30", "50 Mouse1 @0,5", "1 @0,5");
         Assert.True(Ship.velocity.y < -3.5f);
@@ -97,7 +97,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job07_AnEnemyDeathChargesABeamThatPushesAndRefunds()
+    public void AnEnemyDeathChargesABeamThatPushesAndRefunds()
     {
         Play("level", "1 @5,0", "160 Mouse0 @5,0", "1 @5,0", "200");
         Assert.True(Find("Shooter") == null);
@@ -113,7 +113,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job08_AHydraHeadFiresBesideTheShip()
+    public void AHydraHeadFiresBesideTheShip()
     {
         Play("level", "40 A", "20", "60 Mouse0 @-5,0");
         Assert.Single(Find("Player").GetComponent<Powerups>().hydraHeads, h => h.activeSelf);
@@ -121,7 +121,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job09_TheShooterPatrolsSpotsChargesAndFiresAtTheShip()
+    public void TheShooterPatrolsSpotsChargesAndFiresAtTheShip()
     {
         Play("level", "140 D", "50");
         Assert.True(Find("Shooter").transform.position.y > 1f);
@@ -133,7 +133,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job10_TheChargerPatrolsSpotsAndRushesTheShip()
+    public void TheChargerPatrolsSpotsAndRushesTheShip()
     {
         Play("level", "140 A", "100");
         Assert.True(Find("Charger").transform.position.y > 1f);
@@ -144,7 +144,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_TheBossShrinksWhenShotAndFiresAtTheShip()
+    public void TheBossShrinksWhenShotAndFiresAtTheShip()
     {
         Play("level", "150 W", "600", "1 @1,9", "100 Mouse0 @1,9", "1 @1,9", "100 @1,9");
         Assert.Equal(1.95f, Find("Boss").transform.localScale.x, 3);
@@ -156,7 +156,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job12_TheTowerCutsceneFreezesTheShipAndGrowsTheBoss()
+    public void TheTowerCutsceneFreezesTheShipAndGrowsTheBoss()
     {
         Play("level", "150 W");
         Assert.False(Find("Main Camera").GetComponent<Camera>().enabled);
@@ -173,7 +173,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job13_FallingOffThePlatformLoses()
+    public void FallingOffThePlatformLoses()
     {
         Play("level", "400 W D");
         Assert.True(Find("Player") == null);
@@ -181,7 +181,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job14_ReachingTheExitOrClearingEveryEnemyWins()
+    public void ReachingTheExitOrClearingEveryEnemyWins()
     {
         Play("level", "200 S");
         Assert.True(Manager.winScreen.activeSelf);
@@ -192,7 +192,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job15_NatMakesTheShipInvincibleForAWhile()
+    public void NatMakesTheShipInvincibleForAWhile()
     {
         Play("level", "1 N", "1 A", "1 T");
         Assert.Equal(1000000f, Ship.mass);
@@ -204,7 +204,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job16_NukeBlastsTheEnemiesAway()
+    public void NukeBlastsTheEnemiesAway()
     {
         Play("level", "1 N", "1 U", "1 K", "1 E", "350");
         Assert.True(Find("SFX").GetComponent<AudioSource>().isPlaying);
@@ -216,7 +216,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job17_EndlessModeSpawnsEveryFiveSeconds()
+    public void EndlessModeSpawnsEveryFiveSeconds()
     {
         Play("endless", "260");
         foreach (string parent in new[] { "PowerupParent", "EnemyParent", "ObstacleParent" })
@@ -226,7 +226,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job18_GrassAppearsOnTheShipEveryTwoMinutes()
+    public void GrassAppearsOnTheShipEveryTwoMinutes()
     {
         Play("endless", "6000");
         Assert.Equal(0, Count("Grass(Clone)"));
@@ -235,7 +235,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job19_TheHudShowsModeAugmentAndSpeed()
+    public void TheHudShowsModeAugmentAndSpeed()
     {
         Play("level", "50 D");
         ModeCheck hud = Find("HUD").GetComponent<ModeCheck>();
